@@ -196,6 +196,8 @@ public class GameManager : MonoBehaviour
 			{
 				esc = escena.Menus;
 				Application.LoadLevel(0);
+				// The menu scene brings its own manager, so this one goes with its game.
+				Destroy(gameObject);
 			}
 		}
 	}

@@ -35,6 +35,12 @@ public class Proyectil : MonoBehaviour
 	{
 		RaycastHit hit;
 		
+		// Destroy waits for the frame's end, so a projectile with no dog still gets here once.
+		if(objetivo == null)
+		{
+			return;
+		}
+		
 		Vector3 lvlTarget = objetivo.transform.position;
 		
 		Vector3 moveDir = new Vector3(lvlTarget.x - transform.position.x , objetivo.transform.position.y - transform.position.y);
@@ -54,14 +60,13 @@ public class Proyectil : MonoBehaviour
 			Destroy(gameObject);
 		}
 		
-		// Every projectile runs this raycast, so each instance under the cursor can credit the
-		// same click.
+		// Every projectile runs this raycast; only the one hit scores, so a click counts once.
 		if(Input.GetMouseButton(0))
 		{
 			if(Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
 			{		
 				
-				if(hit.transform.name.Contains("Proyectil") || hit.transform.tag == "Proyectil")
+				if(hit.transform == transform && (hit.transform.name.Contains("Proyectil") || hit.transform.tag == "Proyectil"))
 				 {
 				 	DestruyeYPuntos(hit.transform.gameObject);			
 				 }	

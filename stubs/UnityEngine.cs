@@ -221,11 +221,12 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// Hits the live object nearest the ray's point, within 1 unit.
+		// Hits the object nearest the ray's point, within 1 unit, where it stood when the frame
+		// began: physics sees moves at its next step.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
-			Func<GameObject, float> distancia = g => Vector3.Distance(g.transform.position, ray.origin);
-			hitInfo = new RaycastHit { transform = Motor.escena.Where(g => distancia(g) <= 1).MinBy(distancia)?.transform };
+			Func<GameObject, float> distancia = g => Vector3.Distance(Motor.fisica[g], ray.origin);
+			hitInfo = new RaycastHit { transform = Motor.fisica.Keys.Where(g => distancia(g) <= 1).MinBy(distancia)?.transform };
 			return hitInfo.transform != null;
 		}
 	}
@@ -249,6 +250,7 @@ namespace UnityEngine
 		public static List<GameObject> escena = new List<GameObject>();
 		internal static List<GameObject> porDestruir = new List<GameObject>();
 		internal static int nivel = -1;
+		internal static Dictionary<GameObject, Vector3> fisica;
 		static Action<int> construir;
 
 		// Clears the lists and time, then builds scene 0.
@@ -273,6 +275,7 @@ namespace UnityEngine
 			}
 			GUI.notas.Clear();
 			var objetos = escena.ToArray();
+			fisica = objetos.ToDictionary(g => g, g => g.transform.position);
 			var scripts = objetos.SelectMany(g => g.componentes.OfType<MonoBehaviour>()).ToArray();
 			foreach(var s in scripts.Where(s => !s.iniciado))
 			{

@@ -129,15 +129,24 @@ public class JuegoTests
 		Clic(550 + 50 * p.x, 400 - 50 * p.y);
 		Assert.Equal(1, gm.puntos);
 		Assert.False(Clon());
+		// With several projectiles alive a click still scores once.
+		gm = Jugar(true);
+		Motor.Cuadro();
+		Motor.Cuadro();
+		p = GameObject.Find("Proyectil4(Clone)").transform.position;
+		Clic(550 + 50 * p.x, 400 - 50 * p.y);
+		Assert.Equal(1, gm.puntos);
 	}
 
 	[Fact]
 	public void SinVidaVuelveAlMenu()
 	{
-		var gm = Jugar(false);
+		Jugar(false);
 		Assert.InRange(Esperar(() => GameObject.Find("Fondo")), 1, 1999);
 		Clic(600, 150);
 		Clic(600, 200);
-		Assert.Equal(GameManager.modoJuego.JuegoErika, gm.mod);
+		// The game's manager is gone: the menu's own is the only one.
+		Assert.Single(Motor.escena, g => g.name == "GameManager");
+		Assert.Equal(GameManager.modoJuego.JuegoErika, Buscar<GameManager>("GameManager").mod);
 	}
 }
