@@ -122,22 +122,22 @@ public class GameManager : MonoBehaviour
 			
 			// Offsets grow with total elapsed time, so the background scroll rate is set only by
 			// the speed factors.
-			float SpeedPiso = Time.time * speedPiso;
-			float SpeedEdificio = Time.time * speedEdificio;
-			float SpeedLuna = Time.time * speedLuna;
+			float desplazamientoPiso = Time.time * speedPiso;
+			float desplazamientoEdificio = Time.time * speedEdificio;
+			float desplazamientoLuna = Time.time * speedLuna;
 			
 			
 			if(piso != null)
 			{
-				piso.renderer.material.SetTextureOffset ("_MainTex", new Vector2(SpeedPiso, 0));
+				piso.renderer.material.SetTextureOffset ("_MainTex", new Vector2(desplazamientoPiso, 0));
 			}
 			if(edificios != null)
 			{
-				edificios.renderer.material.SetTextureOffset ("_MainTex", new Vector2(SpeedEdificio, 0));
+				edificios.renderer.material.SetTextureOffset ("_MainTex", new Vector2(desplazamientoEdificio, 0));
 			}
 			if(luna != null)
 			{
-				luna.renderer.material.SetTextureOffset ("_MainTex", new Vector2(SpeedLuna, 0));
+				luna.renderer.material.SetTextureOffset ("_MainTex", new Vector2(desplazamientoLuna, 0));
 			}
 		}
 	}
