@@ -145,8 +145,6 @@ public class GameManager : MonoBehaviour
 	private void CrearProyectil()
 	{
 			
-		Vector3 pos = Vector3.zero;
-			
 		// Range(0,3) yields 0, 1 or 2: left edge, right edge or top; the bottom edge is never
 		// used.
 		int bordePantalla = Random.Range(0,3);
@@ -168,9 +166,7 @@ public class GameManager : MonoBehaviour
 				break;
 		}
 			
-		pos = new Vector3(x,y);
-			
-		Instantiate(prefabProyectil[ProyectilSeleccionado],pos,Quaternion.identity);
+		Instantiate(prefabProyectil[ProyectilSeleccionado],new Vector3(x,y),Quaternion.identity);
 		
 	}
 	

@@ -41,9 +41,7 @@ public class Proyectil : MonoBehaviour
 			return;
 		}
 		
-		Vector3 lvlTarget = objetivo.transform.position;
-		
-		Vector3 moveDir = new Vector3(lvlTarget.x - transform.position.x , objetivo.transform.position.y - transform.position.y);
+		Vector3 moveDir = new Vector3(objetivo.transform.position.x - transform.position.x , objetivo.transform.position.y - transform.position.y);
 			
 		// Moves a fixed 0.5 units per frame regardless of frame time, since factor is not scaled
 		// by deltaTime.
